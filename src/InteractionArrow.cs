@@ -22,8 +22,9 @@ public class InteractionArrow : MonoBehaviour
 
     public virtual void SetInteractionTarget(GameObject target)
     {
-        // Setting the flag ends the running Bounce's loops, and Update then starts a fresh one
-        // from the new position.
+        // Stopping the running Bounce and setting the flag lets Update start a fresh one from the
+        // new position.
+        StopAllCoroutines();
         bounceComplete = true;
         print("Set interaction!");
         transform.localPosition = target.transform.localPosition;
@@ -33,6 +34,7 @@ public class InteractionArrow : MonoBehaviour
     public virtual void SetMovementTarget(Vector3 position)
     {
         print("Set movement!");
+        StopAllCoroutines();
         bounceComplete = true;
         transform.localPosition = position;
         transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, (transform.localPosition.z + 0.05f));

@@ -13,14 +13,14 @@ public class NavigationAgent : MonoBehaviour
         agent = gameObject.GetComponent(typeof(NavMeshAgent)) as NavMeshAgent;
         // Rotation stays fixed, and facing is shown through the direction animator value instead.
         agent.updateRotation = false;
+        goal = transform.localPosition;
     }
 
     public virtual void Update()
     {
         actor.SetDirection(Utility.GenerateIntFromVector(agent.velocity));
         agent.speed = actor.speed;
-        // A Vector3 struct is never null, so the destination is set every frame, toward the origin
-        // until SetGoal is called.
+        // The goal starts at the actor's own position, so it stays put until SetGoal is called.
         if (goal != null) agent.destination = goal;
     }
 
