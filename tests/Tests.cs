@@ -17,17 +17,17 @@ public class Tests
         player = GameObject.Find("Player").transform;
         arrow = GameObject.Find("Interaction Arrow").transform;
         camera = GameObject.Find("Main Camera").transform;
-        animator = GameObject.Find("Player").GetComponent(typeof(Animator)) as Animator;
+        animator = player.gameObject.GetComponent(typeof(Animator)) as Animator;
     }
 
     // Plays the frames and gives the arrow's z after each.
-    static List<float> Frames(int count, Transform watched = null)
+    List<float> Frames(int count)
     {
         var heights = new List<float>();
         for (int i = 0; i < count; i++)
         {
             Engine.Frame();
-            heights.Add(watched?.localPosition.z ?? 0);
+            heights.Add(arrow.localPosition.z);
         }
         return heights;
     }
@@ -35,7 +35,7 @@ public class Tests
     // The arrow rises 0.2 from its start and comes back down.
     void AssertBounce(float start)
     {
-        var heights = Frames(60, arrow);
+        var heights = Frames(60);
         Assert.InRange(heights.Max(), start + 0.19f, start + 0.211f);
         Assert.InRange(heights.Skip(30).Min(), start - 0.001f, start + 0.02f);
     }
