@@ -98,7 +98,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine)
         {
-            if (routine.MoveNext()) Engine.coroutines.Add((this, routine, Engine.frame));
+            if (routine.MoveNext()) Engine.coroutines.Add((this, routine));
         }
 
         public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
@@ -194,7 +194,7 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             float nearest = float.MaxValue;
-            foreach (var collider in Engine.objects.SelectMany(o => o.components.OfType<Collider>()))
+            foreach (var collider in Engine.All<Collider>())
             {
                 var distance = collider.Enter(ray);
                 if (distance < nearest)
@@ -225,8 +225,7 @@ namespace UnityEngine
     {
         const float frameTime = 0.1f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<(MonoBehaviour owner, IEnumerator routine, int frame)> coroutines = new List<(MonoBehaviour, IEnumerator, int)>();
-        internal static int frame;
+        internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 
         public static void Clear()
@@ -245,10 +244,13 @@ namespace UnityEngine
             Input.mouse0 = false;
         }
 
+        internal static IEnumerable<T> All<T>() => objects.SelectMany(o => o.components.OfType<T>());
+
         public static void Frame()
         {
-            frame++;
-            var scripts = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            var scripts = All<MonoBehaviour>().ToList();
+            // Those started from here on have already run to their first yield, so wait for the next frame.
+            var running = coroutines.ToList();
             foreach (var script in scripts.Where(started.Add).ToList())
             {
                 Send(script, "OnEnable");
@@ -259,12 +261,12 @@ namespace UnityEngine
                 hit.collider.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(script => Send(script, "OnMouseDown"));
             }
             scripts.ForEach(script => Send(script, "Update"));
-            foreach (var coroutine in coroutines.Where(c => c.frame < frame).ToList())
+            foreach (var coroutine in running)
             {
                 if (coroutines.Contains(coroutine) && !coroutine.routine.MoveNext()) coroutines.Remove(coroutine);
             }
-            foreach (var agent in objects.SelectMany(o => o.components.OfType<NavMeshAgent>())) agent.Step(frameTime);
-            foreach (var trigger in objects.SelectMany(o => o.components.OfType<Collider>()).Where(c => c.isTrigger).ToList())
+            foreach (var agent in All<NavMeshAgent>()) agent.Step(frameTime);
+            foreach (var trigger in All<Collider>().Where(c => c.isTrigger).ToList())
             {
                 var inside = objects.Where(o => o != trigger.gameObject && o.GetComponent(typeof(Collider)) != null && trigger.Contains(o.transform.localPosition));
                 inside.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList().ForEach(script => Send(script, "OnTriggerStay", trigger));
