@@ -10,10 +10,9 @@ public class Player : Actor
         ControlAnimator();
     }
 
-    public virtual void OnTriggerStay(Collider collider)
+    public virtual void OnTriggerEnter(Collider collider)
     {
-        // This starts a new MoveToPage coroutine on every physics step the player stays inside the
-        // Page trigger.
+        // This starts one MoveToPage coroutine each time the player enters a Page trigger.
         if (collider.tag == "Page") StartCoroutine((GameObject.Find("Main Camera").GetComponent(typeof(CameraController)) as CameraController).MoveToPage(collider.gameObject));
     }
 

@@ -79,7 +79,9 @@ public class Tests
     public void StandingInAPageMovesTheCameraThere()
     {
         Engine.Click(750, 300);
-        Frames(60);
+        var steps = Enumerable.Range(0, 60).Select(_ => { var x = camera.localPosition.x; Engine.Frame(); return camera.localPosition.x - x; }).ToList();
+        // One MoveToPage at a time, however long the player stays: screenTransitionSpeed a frame.
+        Assert.InRange(steps.Max(), 0.19f, 0.201f);
         Assert.Equal(new Vector3(6, 10, 0), camera.localPosition);
     }
 

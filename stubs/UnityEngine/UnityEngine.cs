@@ -227,12 +227,14 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
+        static readonly HashSet<(Collider trigger, GameObject other)> touching = new HashSet<(Collider, GameObject)>();
 
         public static void Clear()
         {
             objects.Clear();
             coroutines.Clear();
             started.Clear();
+            touching.Clear();
         }
 
         // One frame with the left button going down at a screen point; it is up again after it.
@@ -268,8 +270,18 @@ namespace UnityEngine
             foreach (var agent in All<NavMeshAgent>()) agent.Step(frameTime);
             foreach (var trigger in All<Collider>().Where(c => c.isTrigger).ToList())
             {
-                var inside = objects.Where(o => o != trigger.gameObject && o.GetComponent(typeof(Collider)) != null && trigger.Contains(o.transform.localPosition));
-                inside.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList().ForEach(script => Send(script, "OnTriggerStay", trigger));
+                var inside = objects.Where(o => o != trigger.gameObject && o.GetComponent(typeof(Collider)) != null && trigger.Contains(o.transform.localPosition)).ToList();
+                touching.RemoveWhere(pair => pair.trigger == trigger && !inside.Contains(pair.other));
+                foreach (var other in inside)
+                {
+                    // OnTriggerEnter on the first frame inside, OnTriggerStay on every one.
+                    var entered = touching.Add((trigger, other));
+                    foreach (var script in other.components.OfType<MonoBehaviour>().ToList())
+                    {
+                        if (entered) Send(script, "OnTriggerEnter", trigger);
+                        Send(script, "OnTriggerStay", trigger);
+                    }
+                }
             }
         }
 
