@@ -272,15 +272,10 @@ namespace UnityEngine
             {
                 var inside = objects.Where(o => o != trigger.gameObject && o.GetComponent(typeof(Collider)) != null && trigger.Contains(o.transform.localPosition)).ToList();
                 touching.RemoveWhere(pair => pair.trigger == trigger && !inside.Contains(pair.other));
-                foreach (var other in inside)
+                // OnTriggerEnter on the first frame inside, again after leaving.
+                foreach (var other in inside.Where(o => touching.Add((trigger, o))))
                 {
-                    // OnTriggerEnter on the first frame inside, OnTriggerStay on every one.
-                    var entered = touching.Add((trigger, other));
-                    foreach (var script in other.components.OfType<MonoBehaviour>().ToList())
-                    {
-                        if (entered) Send(script, "OnTriggerEnter", trigger);
-                        Send(script, "OnTriggerStay", trigger);
-                    }
+                    other.components.OfType<MonoBehaviour>().ToList().ForEach(script => Send(script, "OnTriggerEnter", trigger));
                 }
             }
         }
