@@ -17,15 +17,15 @@ public class Actor : MonoBehaviour
         // The Animator and NavMeshAgent are fetched again on every call, so the GameObject must
         // carry both or this throws.
         animator = gameObject.GetComponent(typeof(Animator)) as Animator;
-        var animationController = gameObject.GetComponent(typeof(NavMeshAgent)) as NavMeshAgent;
+        var agent = gameObject.GetComponent(typeof(NavMeshAgent)) as NavMeshAgent;
 
-        SetDirection(Utility.GenerateIntFromVector(animationController.velocity));
+        SetDirection(Utility.GenerateIntFromVector(agent.velocity));
 
         animator.SetInteger("direction", direction);
 
         // Only an exactly zero velocity counts as standing, so tiny residual speeds still play the
         // walk animation.
-        if (animationController.velocity != new Vector3(0,0,0))
+        if (agent.velocity != new Vector3(0,0,0))
         {
             animator.SetBool("walking", true);
         }
